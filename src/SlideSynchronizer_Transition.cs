@@ -26,6 +26,11 @@ namespace BelraRio.Properties
             get { return "Transition"; }
         }
 
+        public bool IsSupport(IWorkshop workshop)
+        {
+            return true;
+        }
+
         public void Initialize(IWorkshop workshop)
         {
             this.docManager = workshop.GetService<IDocumentManager>();
