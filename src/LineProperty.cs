@@ -61,7 +61,7 @@ namespace BelraRio.Properties
 				{
 
 					// j moves in step with i, so i + j walks the array two at a time: 0, 2, 4.
-					for (int i = 0, j = 0; i < values.Length / 2; ++i, ++j)
+					for (int i = 0, j = 0; i < (values.Length + 1) / 2; ++i, ++j)
 					{
 						double length = values[i + j];
 						double space = (i + j + 1) < values.Length ? values[i + j + 1] : double.NaN;
