@@ -36,7 +36,7 @@ namespace BelraRio.Example
             var documents = new DocumentManager();
             documents.Groups.Add(new SlideGroup(new ShapeSlide(slide)));
             var tools = new DrawToolService();
-            tools.Groups.Add(new DrawToolGroup("Draw",
+            tools.Groups.Add(new DrawToolGroup(
                 new DrawTool("Rectangle tool", Shape("tool", Solid(Colors.Orange), Colors.Black, 1, 0, 0), false),
                 new DrawTool("Pen", new StrokeElement("pen", Place(new Shape2DProperties(), null, new ExPatternBrush("Pencil"), 2, 0, 0)), true)));
 

@@ -316,13 +316,10 @@ namespace BelraRio.Framework
 
     public class DrawToolGroup
     {
-        public DrawToolGroup(string name, params DrawTool[] tools)
+        public DrawToolGroup(params DrawTool[] tools)
         {
-            Name = name;
             Tools = tools;
         }
-
-        public string Name { get; private set; }
 
         public IList<DrawTool> Tools { get; private set; }
     }
