@@ -30,8 +30,8 @@ namespace BelraRio.Example
             Height = 640;
 
             var edit = new ToggleButton { Content = "Edit text", Margin = new Thickness(2) };
-            edit.Checked += (s, e) => workshop.Text.BeginEdit(slide.Shapes.OfType<ITextShape>().First());
-            edit.Unchecked += (s, e) => workshop.Text.EndEdit();
+            edit.Checked += (s, e) => Edit(slide.Shapes.OfType<ITextShape>().First());
+            edit.Unchecked += (s, e) => { tools.SelectedIndex = 0; workshop.Text.EndEdit(); };
             tools.Items.Add(new ComboBoxItem { Content = "No tool" });
             foreach (DrawTool tool in workshop.Tools.Groups.SelectMany(g => g.Tools))
             {
@@ -41,8 +41,8 @@ namespace BelraRio.Example
             tools.SelectionChanged += Tools_SelectionChanged;
 
             var bar = new StackPanel { Orientation = Orientation.Horizontal };
-            bar.Children.Add(Button("Undo", (s, e) => workshop.Verbs.Undo()));
-            bar.Children.Add(Button("Redo", (s, e) => workshop.Verbs.Redo()));
+            bar.Children.Add(Button("Undo", (s, e) => { tools.SelectedIndex = 0; workshop.Verbs.Undo(); }));
+            bar.Children.Add(Button("Redo", (s, e) => { tools.SelectedIndex = 0; workshop.Verbs.Redo(); }));
             bar.Children.Add(edit);
             bar.Children.Add(tools);
             bar.Children.Add(Button("Draw", Draw_Click));
@@ -72,7 +72,8 @@ namespace BelraRio.Example
         }
 
         /// <summary>
-        /// Choosing a tool leaves the selection, and selecting shapes leaves the tool, as in the editor.
+        /// Choosing a tool leaves the selection, and selecting shapes leaves the tool, as in the editor;
+        /// undo, redo and ending a text edit select shapes, so they leave the tool first.
         /// </summary>
         void Tools_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -88,9 +89,23 @@ namespace BelraRio.Example
         {
             if (!isSelfSet)
             {
-                tools.SelectedIndex = 0;
-                workshop.Selection.Change(shapes.SelectedItems.Cast<ListBoxItem>().Select(i => (string)i.Tag).ToArray());
+                Select(shapes.SelectedItems.Cast<ListBoxItem>().Select(i => (string)i.Tag).ToArray());
             }
+        }
+
+        void Select(string[] ids)
+        {
+            tools.SelectedIndex = 0;
+            workshop.Selection.Change(ids);
+        }
+
+        /// <summary>
+        /// The text box is selected, as a click on it in the list does, before its text is edited.
+        /// </summary>
+        void Edit(ITextShape text)
+        {
+            Select(new[] { text.Element.ID });
+            workshop.Text.BeginEdit(text);
         }
 
         void Draw_Click(object sender, RoutedEventArgs e)

@@ -160,6 +160,15 @@ namespace BelraRio.Controls
 
         public event EventHandler NoneColorSelected;
 
+        /// <summary>
+        /// No fill, mixed fills or another kind of fill set from code choose no item, so a user's
+        /// "None" is always a change.
+        /// </summary>
+        protected override bool IsMatch(object choice, object value)
+        {
+            return value != null && base.IsMatch(choice, value);
+        }
+
         protected override void OnChosen()
         {
             ShowSwatch();
