@@ -78,6 +78,11 @@ namespace BelraRio.Properties
                     de.TextDecorations = null;
                 }
 
+                if (ds.TextAlignment != de.TextAlignment)
+                {
+                    de.TextAlignment = null;
+                }
+
                 if (ds.BaselineAlignment != de.BaselineAlignment)
                 {
                     de.BaselineAlignment = null;

@@ -244,8 +244,8 @@ namespace BelraRio.Documents
     }
 
     /// <summary>
-    /// The properties of a text shape: the shape's own and the formatting of its text. Weight and style
-    /// are null where they are mixed.
+    /// The properties of a text shape: the shape's own and the formatting of its text. Weight, style
+    /// and alignments are null where they are mixed.
     /// </summary>
     public class TextProperties : ShapeProperties
     {
@@ -254,6 +254,7 @@ namespace BelraRio.Documents
 
         public TextProperties()
         {
+            TextAlignment = System.Windows.TextAlignment.Left;
             LineHeight = 1.0;
         }
 
@@ -263,7 +264,7 @@ namespace BelraRio.Documents
 
         public TextDecorationCollection TextDecorations { get; set; }
 
-        public TextAlignment TextAlignment { get; set; }
+        public TextAlignment? TextAlignment { get; set; }
 
         public BaselineAlignment? BaselineAlignment { get; set; }
 

@@ -343,9 +343,9 @@ namespace BelraRio.Controls
             }
         }
 
-        public TextAlignment Value
+        public TextAlignment? Value
         {
-            get { return Current == null ? TextAlignment.Left : (TextAlignment)Current; }
+            get { return (TextAlignment?)Current; }
             set { Current = value; }
         }
     }
