@@ -13,7 +13,7 @@ namespace BelraRio.Properties
         private const double MinValue = 0.0;
         private const double MaxValue = 1024.0;
         /// <summary>
-        /// Zero or below means no width; the text box is then shown empty.
+        /// Zero or below means no width; the text box is then shown empty, unless a zero was typed there.
         /// </summary>
         private double lineWidth = 0;
         /// <summary>
@@ -39,6 +39,14 @@ namespace BelraRio.Properties
                     // Exact double comparison: a typed 2.0 matches a preset of 2, but a value that
                     // merely rounds to a preset does not.
                     lwc.IsChecked = (lwc.LineWidth == value);
+                }
+
+                // Text that already reads as this width is kept as typed, so "1." or "0" can still
+                // become 1.5 or 0.5.
+                double shown;
+                if (double.TryParse(this.WidthValue.Text, out shown) && shown == value)
+                {
+                    return;
                 }
 
                 isSelfSet = true;
