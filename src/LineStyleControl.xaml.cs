@@ -26,8 +26,7 @@ namespace BelraRio.Properties
                 {
                     return ActiveStyleTypeControl.StyleType;
                 }
-                // Returns an empty string rather than null while nothing has been chosen by the
-                // user.
+                // Returns an empty string rather than null while no style has been chosen or set.
                 return string.Empty;
             }
             set
@@ -39,9 +38,10 @@ namespace BelraRio.Properties
                 {
                     if (control.StyleType == type)
                     {
+                        // The guard stops the change handler, so the active style is kept here
+                        // and a value set from code is returned by the getter.
+                        ActiveStyleTypeControl = control;
                         IsSelfSet = true;
-                        // The guard also stops ActiveStyleTypeControl from being updated, so a
-                        // value set from code is not returned by the getter.
                         StyleTypeControls.SelectedItem = control;
                         IsSelfSet = false;
                         break;
