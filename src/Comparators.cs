@@ -21,7 +21,7 @@ namespace BelraRio.Properties
         {
             Register(typeof(ExSolidColorBrush), SolidBrushCompare);
             Register(typeof(ExARGBColor), ArgbColorCompare);
-            Register(typeof(List<DashStop>), DoubleArrayCompare);
+            Register(typeof(List<DashStop>), DashListCompare);
             Register(typeof(DashStop), DashCompare);
             Register(typeof(LineEndProperties), LineEndPropertiesCompare);
             Register(typeof(TextProperties), TextPropertiesCompare);
@@ -158,7 +158,7 @@ namespace BelraRio.Properties
         /// Dash lists match when they have equal length and each pair of stops matches in order;
         /// two nulls also match.
         /// </summary>
-        private static Boolean DoubleArrayCompare(Object a, Object b)
+        private static Boolean DashListCompare(Object a, Object b)
         {
             List<DashStop> la = a as List<DashStop>;
             List<DashStop> lb = b as List<DashStop>;

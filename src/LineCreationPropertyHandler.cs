@@ -41,11 +41,10 @@ namespace BelraRio.Properties
                 return;
             }
 
-            // The sPattern variable holds the target brush and tPattern the source brush.
-            ExPatternBrush sPattern = target.LineProperties.Fill as ExPatternBrush;
-            ExPatternBrush tPattern = source.LineProperties.Fill as ExPatternBrush;
+            ExPatternBrush targetPattern = target.LineProperties.Fill as ExPatternBrush;
+            ExPatternBrush sourcePattern = source.LineProperties.Fill as ExPatternBrush;
 
-            if (sPattern == null || tPattern == null)
+            if (targetPattern == null || sourcePattern == null)
             {
                 target.LineProperties.Fill = null;
                 return;
@@ -53,9 +52,9 @@ namespace BelraRio.Properties
 
             // A differing preset class is blanked on the target brush while the brush itself is
             // kept.
-            if (sPattern.PresetClass != tPattern.PresetClass)
+            if (targetPattern.PresetClass != sourcePattern.PresetClass)
             {
-                sPattern.PresetClass = String.Empty;
+                targetPattern.PresetClass = String.Empty;
             }
         }
     }

@@ -104,19 +104,19 @@ namespace BelraRio.Properties
 				double[] values = null;
 				if (lineProperties.DashStops != null)
 				{
-					List<double> pieList = new List<double>();
+					List<double> valueList = new List<double>();
 					// The reverse of GetValue: stops flatten to length, space pairs, and a NaN
 					// space ends the list after its length, so (4, 2), (1, NaN) gives 4, 2, 1.
 					foreach (DashStop dash in lineProperties.DashStops)
 					{
-						pieList.Add(dash.Length);
+						valueList.Add(dash.Length);
 						if (double.IsNaN(dash.Space))
 						{
 							break;
 						}
-						pieList.Add(dash.Space);
+						valueList.Add(dash.Space);
 					}
-					values = pieList.ToArray();
+					values = valueList.ToArray();
 				}
 				// Missing dash stops reach the control as a null array.
 				propertyControl.LineDash = values;

@@ -30,15 +30,15 @@ namespace BelraRio.Properties
 
                 // Transparency is rounded to one decimal place: Opacity 0.67 gives 0.3, icon
                 // opacity 0.7 and text "30%".
-                double flag = Math.Round(1.0 - value, 1);
-                this.OpacityIcon.Opacity = 1 - flag;
-                this.OpacityText.Text = ((int)(flag * 100)).ToString() + "%";
-                this.OpacityValue.Value = flag;
+                double transparency = Math.Round(1.0 - value, 1);
+                this.OpacityIcon.Opacity = 1 - transparency;
+                this.OpacityText.Text = ((int)(transparency * 100)).ToString() + "%";
+                this.OpacityValue.Value = transparency;
 
                 // The step buttons are enabled only here, so after a button click they are not
                 // re-enabled or disabled until Opacity is set again.
-                this.Decrease.IsEnabled = (flag > 0);
-                this.Increase.IsEnabled = (flag < 1);
+                this.Decrease.IsEnabled = (transparency > 0);
+                this.Increase.IsEnabled = (transparency < 1);
 
                 IsSelfSet = false;
             }

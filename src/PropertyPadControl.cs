@@ -56,16 +56,16 @@ namespace BelraRio.Properties
         {
             if (!propNames.Contains(name))
             {
-                PropertyTitleControl v = new PropertyTitleControl();
+                PropertyTitleControl header = new PropertyTitleControl();
                 // Each header gets a fixed 25-unit height.
-                v.Height = 25;
-                v.HeaderName = name;
-                v.Content = text;
-                v.Actived += new EventHandler(Header_Actived);
-                HeaderPanel.Add(v);
+                header.Height = 25;
+                header.HeaderName = name;
+                header.Content = text;
+                header.Actived += new EventHandler(Header_Actived);
+                HeaderPanel.Add(header);
 
                 propNames.Add(name);
-                propControls.Add(name, new KeyValuePair<PropertyTitleControl, FrameworkElement>(v, control));
+                propControls.Add(name, new KeyValuePair<PropertyTitleControl, FrameworkElement>(header, control));
             }
         }
 

@@ -101,10 +101,10 @@ namespace BelraRio.Properties
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            OnFired(this, EventArgs.Empty);
+            OnActived(this, EventArgs.Empty);
         }
 
-        private void OnFired(object sender, EventArgs e)
+        private void OnActived(object sender, EventArgs e)
         {
             if (Actived != null)
             {

@@ -19,34 +19,34 @@ namespace BelraRio.Properties
         /// </summary>
         public void Copy(ShapeProperties source, ShapeProperties target)
         {
-            TextProperties de = (TextProperties)source;
-            TextProperties dete = (TextProperties)target;
+            TextProperties sourceText = (TextProperties)source;
+            TextProperties targetText = (TextProperties)target;
 
-            dete.FontName = de.FontName;
-            dete.FontSize = de.FontSize;
+            targetText.FontName = sourceText.FontName;
+            targetText.FontSize = sourceText.FontSize;
             // Decorations and brushes are cloned so later edits to the target do not change the
             // source; null values leave the target unchanged.
-            if (de.TextDecorations != null)
+            if (sourceText.TextDecorations != null)
             {
-                dete.TextDecorations = de.TextDecorations.Clone();
+                targetText.TextDecorations = sourceText.TextDecorations.Clone();
             }
 
-            dete.SetFontStyle(de.GetFontStyle());
-            dete.SetFontWeight(de.GetFontWeight());
+            targetText.SetFontStyle(sourceText.GetFontStyle());
+            targetText.SetFontWeight(sourceText.GetFontWeight());
 
-            dete.TextAlignment = de.TextAlignment;
-            dete.BaselineAlignment = de.BaselineAlignment;
+            targetText.TextAlignment = sourceText.TextAlignment;
+            targetText.BaselineAlignment = sourceText.BaselineAlignment;
 
-            dete.LineHeight = de.LineHeight;
+            targetText.LineHeight = sourceText.LineHeight;
 
-            if (de.Background != null)
+            if (sourceText.Background != null)
             {
-                dete.Background = (ExBrush)de.Background.Clone();
+                targetText.Background = (ExBrush)sourceText.Background.Clone();
             }
 
-            if (de.Foreground != null)
+            if (sourceText.Foreground != null)
             {
-                dete.Foreground = (ExBrush)de.Foreground.Clone();
+                targetText.Foreground = (ExBrush)sourceText.Foreground.Clone();
             }
         }
 
@@ -57,69 +57,69 @@ namespace BelraRio.Properties
         {
             if (source != target)
             {
-                TextProperties ds = (TextProperties)source;
-                TextProperties de = (TextProperties)target;
+                TextProperties sourceText = (TextProperties)source;
+                TextProperties targetText = (TextProperties)target;
 
-                if (ds.FontName != de.FontName)
+                if (sourceText.FontName != targetText.FontName)
                 {
-                    de.FontName = null;
+                    targetText.FontName = null;
                 }
 
-                if (ds.FontSize != de.FontSize)
+                if (sourceText.FontSize != targetText.FontSize)
                 {
                     // 0 marks a mixed font size.
-                    de.FontSize = 0.0;
+                    targetText.FontSize = 0.0;
                 }
 
                 // Decorations are compared by reference, so equal but separate collections still
                 // clear the target.
-                if (ds.TextDecorations != de.TextDecorations)
+                if (sourceText.TextDecorations != targetText.TextDecorations)
                 {
-                    de.TextDecorations = null;
+                    targetText.TextDecorations = null;
                 }
 
-                if (ds.TextAlignment != de.TextAlignment)
+                if (sourceText.TextAlignment != targetText.TextAlignment)
                 {
-                    de.TextAlignment = null;
+                    targetText.TextAlignment = null;
                 }
 
-                if (ds.BaselineAlignment != de.BaselineAlignment)
+                if (sourceText.BaselineAlignment != targetText.BaselineAlignment)
                 {
-                    de.BaselineAlignment = null;
+                    targetText.BaselineAlignment = null;
                 }
 
-                if (ds.LineHeight != de.LineHeight)
+                if (sourceText.LineHeight != targetText.LineHeight)
                 {
                     // Mixed line heights fall back to 1.0.
-                    de.LineHeight = 1.0;
+                    targetText.LineHeight = 1.0;
                 }
 
-                Nullable<FontWeight> dsWeight = ds.GetFontWeight();
-                Nullable<FontWeight> deWeight = de.GetFontWeight();
+                Nullable<FontWeight> sourceWeight = sourceText.GetFontWeight();
+                Nullable<FontWeight> targetWeight = targetText.GetFontWeight();
                 // Clears when only one side has a weight, or both have one and they differ; two
                 // missing weights keep the target as is.
-                if (dsWeight.HasValue != deWeight.HasValue || (dsWeight.HasValue && dsWeight != deWeight))
+                if (sourceWeight.HasValue != targetWeight.HasValue || (sourceWeight.HasValue && sourceWeight != targetWeight))
                 {
-                    de.SetFontWeight(null);
+                    targetText.SetFontWeight(null);
                 }
 
-                Nullable<FontStyle> dsStyle = ds.GetFontStyle();
-                Nullable<FontStyle> deStyle = de.GetFontStyle();
-                if (dsStyle.HasValue != deStyle.HasValue || (dsStyle.HasValue && dsStyle != deStyle))
+                Nullable<FontStyle> sourceStyle = sourceText.GetFontStyle();
+                Nullable<FontStyle> targetStyle = targetText.GetFontStyle();
+                if (sourceStyle.HasValue != targetStyle.HasValue || (sourceStyle.HasValue && sourceStyle != targetStyle))
                 {
-                    de.SetFontStyle(null);
+                    targetText.SetFontStyle(null);
                 }
 
                 // The background is only cleared when both sides have one and they differ.
-                if (ds.Background != null && de.Background != null && !IsEquals(ds.Background, de.Background))
+                if (sourceText.Background != null && targetText.Background != null && !IsEquals(sourceText.Background, targetText.Background))
                 {
-                    de.Background = null;
+                    targetText.Background = null;
                 }
 
                 // A missing source foreground keeps the target foreground.
-                if (ds.Foreground != null && !IsEquals(ds.Foreground, de.Foreground))
+                if (sourceText.Foreground != null && !IsEquals(sourceText.Foreground, targetText.Foreground))
                 {
-                    de.Foreground = null;
+                    targetText.Foreground = null;
                 }
             }
         }

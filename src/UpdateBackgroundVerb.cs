@@ -66,18 +66,18 @@ namespace BelraRio.Properties {
         /// </summary>
         class UpdateBackgroundAction : Framework.Action {
 
-            public UpdateBackgroundAction(IDocumentManager docManager, IWorkspace workspace, int gidx, int sidx,
-                Size os, Size ns, Background ob, Background nb, bool ext) {
+            public UpdateBackgroundAction(IDocumentManager docManager, IWorkspace workspace, int groupIndex, int slideIndex,
+                Size oldSize, Size newSize, Background oldBackground, Background newBackground, bool isExtend) {
 
                 DocManager = docManager;
                 Workspace = workspace;
-                GroupIndex = gidx;
-                SlideIndex = sidx;
-                OldSize = os;
-                NewSize = ns;
-                OldBackground = ob;
-                NewBackground = nb;
-                IsExtend = ext;
+                GroupIndex = groupIndex;
+                SlideIndex = slideIndex;
+                OldSize = oldSize;
+                NewSize = newSize;
+                OldBackground = oldBackground;
+                NewBackground = newBackground;
+                IsExtend = isExtend;
             }
 
             public IDocumentManager DocManager { get; private set; }

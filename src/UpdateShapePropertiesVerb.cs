@@ -24,9 +24,9 @@ namespace BelraRio.Properties {
         /// </summary>
         protected override IAction ExecuteCore(object arg) {
 
-            var upa = arg as UpdateShapePropertiesVerbArgs;
+            var args = arg as UpdateShapePropertiesVerbArgs;
 
-            if (upa == null) {
+            if (args == null) {
                 throw new BelraRioException(SR.Get("Error.InvalidObjectFound", "UpdateShapePropertiesVerbArgs"));
             }
 
@@ -42,25 +42,25 @@ namespace BelraRio.Properties {
 
                     //构造工具操作仅影响下一个创建图形
                     //不撤销
-                    propService.Update(new string[] { upa.UpdatePropertyTypes }, upa.ShapeProperties);
+                    propService.Update(new string[] { args.UpdatePropertyTypes }, args.ShapeProperties);
                     break;
                 case PropertiesSource_Selection:
 
                     // The selection ids are copied so later selection changes cannot alter what
                     // undo restores.
-                    List<string> ospids = new List<string>(selService.Selections);
-                    Dictionary<string, ShapeElement> osps = new Dictionary<string, ShapeElement>();
+                    List<string> oldShapeIds = new List<string>(selService.Selections);
+                    Dictionary<string, ShapeElement> oldShapes = new Dictionary<string, ShapeElement>();
 
-                    foreach (var item in ospids) {
+                    foreach (var item in oldShapeIds) {
 
                         var sp = docService.ActiveSlide.GetShape(item);
-                        AddShape(sp.Element, osps);
+                        AddShape(sp.Element, oldShapes);
                     }
 
-                    string cpt = upa.UpdatePropertyTypes;
-                    ShapeProperties cpr = (ShapeProperties)upa.ShapeProperties.Clone();
+                    string changedPropType = args.UpdatePropertyTypes;
+                    ShapeProperties changedProp = (ShapeProperties)args.ShapeProperties.Clone();
 
-                    var action = new UpdateShapePropertiesAction(ws, ospids, osps, cpt, cpr);
+                    var action = new UpdateShapePropertiesAction(ws, oldShapeIds, oldShapes, changedPropType, changedProp);
                     return action;
             }
 
@@ -101,16 +101,16 @@ namespace BelraRio.Properties {
 
             ShapeProperties changedProp;
 
-            public UpdateShapePropertiesAction(IWorkshop ws, List<string> ospids, Dictionary<string, ShapeElement> osps, string cpt, ShapeProperties cpr) {
+            public UpdateShapePropertiesAction(IWorkshop ws, List<string> oldShapeIds, Dictionary<string, ShapeElement> oldShapes, string changedPropType, ShapeProperties changedProp) {
 
                 this.docManager = ws.GetService<IDocumentManager>();
                 this.propService = ws.GetService<IPropertyService>();
                 this.selService = ws.GetService<ISelectionService>();
 
-                this.oldShapeIds = ospids;
-                this.oldShapes = osps;
-                this.changedPropType = cpt;
-                this.changedProp = cpr;
+                this.oldShapeIds = oldShapeIds;
+                this.oldShapes = oldShapes;
+                this.changedPropType = changedPropType;
+                this.changedProp = changedProp;
             }
 
             /// <summary>
