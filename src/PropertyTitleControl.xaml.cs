@@ -28,11 +28,11 @@ namespace BelraRio.Properties
             this.activeBrush = new LinearGradientBrush();
             this.activeBrush.StartPoint = new Point(0.604332, 0.0457958);
             this.activeBrush.EndPoint = new Point(0.604332, 1.08769);
-            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb((byte)255, (byte)234, (byte)242, (byte)250), 0.00456621));
-            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb((byte)255, (byte)217, (byte)228, (byte)240), 0.238988));
-            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb((byte)255, (byte)200, (byte)214, (byte)231), 0.438356));
-            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb((byte)255, (byte)217, (byte)228, (byte)240), 0.238988));
-            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb((byte)255, (byte)200, (byte)214, (byte)231), 0.438356));
+            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb(255, 234, 242, 250), 0.00456621));
+            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb(255, 217, 228, 240), 0.238988));
+            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb(255, 200, 214, 231), 0.438356));
+            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb(255, 217, 228, 240), 0.238988));
+            this.activeBrush.GradientStops.Add(new GradientStop(Color.FromArgb(255, 200, 214, 231), 0.438356));
         }
 
         /// <summary>

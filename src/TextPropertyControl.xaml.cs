@@ -63,20 +63,19 @@ namespace BelraRio.Properties
             // clears the selector.
             set
             {
-                TextProperties tProps = value;
-                FontNameControl.FontName = tProps.FontName;
-                FontSizeControl.FontSize = tProps.FontSize;
-                FontWeightControl.Value = tProps.GetFontWeight();
-                FontStyleControl.Value = tProps.GetFontStyle();
-                TextDecorationsControl.Value = tProps.TextDecorations;
-                TextAlignmentControl.Value = tProps.TextAlignment;
-                BaselineAlignmentControl.Value = tProps.BaselineAlignment;
-                LineHeightControl.Value = tProps.LineHeight;
+                FontNameControl.FontName = value.FontName;
+                FontSizeControl.FontSize = value.FontSize;
+                FontWeightControl.Value = value.GetFontWeight();
+                FontStyleControl.Value = value.GetFontStyle();
+                TextDecorationsControl.Value = value.TextDecorations;
+                TextAlignmentControl.Value = value.TextAlignment;
+                BaselineAlignmentControl.Value = value.BaselineAlignment;
+                LineHeightControl.Value = value.LineHeight;
 
-                if (tProps.Background != null && tProps.Background is ExSolidColorBrush)
+                if (value.Background != null && value.Background is ExSolidColorBrush)
                 {
                     // The cast assumes a solid brush always holds an ARGB colour.
-                    ExARGBColor color = (ExARGBColor)(tProps.Background as ExSolidColorBrush).Color;
+                    ExARGBColor color = (ExARGBColor)(value.Background as ExSolidColorBrush).Color;
                     this.BackgroundControl.Color = Color.FromArgb(color.A, color.R, color.G, color.B);
                 }
                 else
@@ -84,9 +83,9 @@ namespace BelraRio.Properties
                     this.BackgroundControl.Color = null;
                 }
 
-                if (tProps.Foreground != null && tProps.Foreground is ExSolidColorBrush)
+                if (value.Foreground != null && value.Foreground is ExSolidColorBrush)
                 {
-                    ExARGBColor color = (ExARGBColor)(tProps.Foreground as ExSolidColorBrush).Color;
+                    ExARGBColor color = (ExARGBColor)(value.Foreground as ExSolidColorBrush).Color;
                     ForegroundControl.Color = Color.FromArgb(color.A, color.R, color.G, color.B);
                 }
                 else

@@ -30,7 +30,6 @@ namespace BelraRio.Properties {
                 throw new BelraRioException(SR.Get("Error.InvalidObjectFound", "UpdateShapePropertiesVerbArgs"));
             }
 
-            var ws = Service.Workshop;
             var docService = GetSpareService<IDocumentManager>();
             var selService = GetSpareService<ISelectionService>();
             var propService = GetSpareService<IPropertyService>();
@@ -57,11 +56,7 @@ namespace BelraRio.Properties {
                         AddShape(sp.Element, oldShapes);
                     }
 
-                    string changedPropType = args.UpdatePropertyTypes;
-                    ShapeProperties changedProp = (ShapeProperties)args.ShapeProperties.Clone();
-
-                    var action = new UpdateShapePropertiesAction(ws, oldShapeIds, oldShapes, changedPropType, changedProp);
-                    return action;
+                    return new UpdateShapePropertiesAction(Service.Workshop, oldShapeIds, oldShapes, args.UpdatePropertyTypes, (ShapeProperties)args.ShapeProperties.Clone());
             }
 
             return null;

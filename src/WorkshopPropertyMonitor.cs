@@ -172,7 +172,7 @@ namespace BelraRio.Properties
                     //刷新选中图形的设计器
                     foreach (var exId in selService.Selections)
                     {
-                        IShape shape = (IShape)docManager.ActiveSlide.GetShape(exId, false);
+                        IShape shape = docManager.ActiveSlide.GetShape(exId, false);
                         // Only initialized designers are refreshed; updating one before its
                         // initialization is skipped.
                         foreach (var designer in shape.Site.Designers)
