@@ -55,10 +55,10 @@ namespace BelraRio.Properties {
         /// </summary>
         protected override void OnInitialized(EventArgs e) {
             base.OnInitialized(e);
-            FillTypeControl.SelectedTypeChenged += this.FillTypeControl_SelectedTypeChenged;
+            FillTypeControl.SelectedTypeChanged += this.FillTypeControl_SelectedTypeChanged;
             FillContentControl.ImageSelected += this.FillContentControl_ImageSelected;
-            FillContentControl.FillChenged += this.FillContentControl_FillChenged;
-            TileModeControl.TileModeChenged += this.TileModeControl_TileModeChenged;
+            FillContentControl.FillChanged += this.FillContentControl_FillChanged;
+            TileModeControl.TileModeChanged += this.TileModeControl_TileModeChanged;
             IsExtendControl.IsExtendChanged += this.IsExtendControl_IsExtendChanged;
         }
 
@@ -76,7 +76,7 @@ namespace BelraRio.Properties {
             UpdateControl();
         }
 
-        private void FillTypeControl_SelectedTypeChenged(object sender, EventArgs e) {
+        private void FillTypeControl_SelectedTypeChanged(object sender, EventArgs e) {
             FillContentControl.Select(FillTypeControl.SelectedType);
             UpdateControl();
         }
@@ -94,7 +94,7 @@ namespace BelraRio.Properties {
             this.OnImageSelected(this, EventArgs.Empty);
         }
 
-        private void FillContentControl_FillChenged(object sender, EventArgs e) {
+        private void FillContentControl_FillChanged(object sender, EventArgs e) {
             this.OnFillChanged(this, EventArgs.Empty);
         }
 
@@ -102,7 +102,7 @@ namespace BelraRio.Properties {
         /// Tiling and stretching only alter an existing fill, so no change is reported while Fill
         /// is null.
         /// </summary>
-        private void TileModeControl_TileModeChenged(object sender, EventArgs e) {
+        private void TileModeControl_TileModeChanged(object sender, EventArgs e) {
             if (Fill != null) {
                 this.OnFillChanged(this, EventArgs.Empty);
             }

@@ -31,7 +31,7 @@ namespace BelraRio.Properties
 		/// Kept in the order the add-in loader returns; Change takes the first enabled one, so this
 		/// order decides precedence when several are enabled at once.
 		/// </summary>
-		public IEnumerable<ICategory> Categorys { get; private set; }
+		public IEnumerable<ICategory> Categories { get; private set; }
 
 		public ICategory ActiveCategory { get; private set; }
 		/// <summary>
@@ -104,8 +104,8 @@ namespace BelraRio.Properties
 		/// </summary>
 		protected override void OnInitialize()
 		{
-			this.Categorys = Env.GetAddIns<ICategory>();
-			foreach (ICategory category in this.Categorys)
+			this.Categories = Env.GetAddIns<ICategory>();
+			foreach (ICategory category in this.Categories)
 			{
 				category.Initialize(Workshop);
 				category.Sort();
@@ -150,9 +150,9 @@ namespace BelraRio.Properties
 					this.textService.EditingChanged -= TextService_EditingChanged;
 					this.textService = null;
 
-					foreach (ICategory category in this.Categorys)
+					foreach (ICategory category in this.Categories)
 						category.Dispose();
-					this.Categorys = null;
+					this.Categories = null;
 				}
 				this.disposed = true;
 
@@ -215,7 +215,7 @@ namespace BelraRio.Properties
 		/// </summary>
 		private void Change()
 		{
-			foreach (ICategory category in this.Categorys)
+			foreach (ICategory category in this.Categories)
 				if (category.IsEnabled)
 				{
 					this.ActiveCategory = category;

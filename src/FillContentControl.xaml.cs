@@ -32,7 +32,7 @@ namespace BelraRio.Properties {
 
         public event EventHandler ImageSelected;
 
-        public event EventHandler FillChenged;
+        public event EventHandler FillChanged;
 
         protected override void OnInitialized(EventArgs e) {
             base.OnInitialized(e);
@@ -76,7 +76,7 @@ namespace BelraRio.Properties {
         }
 
         private void OnFillChanged(object sender, System.EventArgs e) {
-            if (FillChenged != null) { FillChenged(sender, e); }
+            if (FillChanged != null) { FillChanged(sender, e); }
         }
     }
 }

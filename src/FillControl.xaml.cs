@@ -28,9 +28,9 @@ namespace BelraRio.Properties {
 
         protected override void OnInitialized(EventArgs e) {
             base.OnInitialized(e);
-            FillTypeControl.SelectedTypeChenged += this.FillTypeControl_SelectedTypeChenged;
+            FillTypeControl.SelectedTypeChanged += this.FillTypeControl_SelectedTypeChanged;
             FillContentControl.ImageSelected += this.FillContentControl_ImageSelected;
-            FillContentControl.FillChenged += this.FillContentControl_FillChenged;
+            FillContentControl.FillChanged += this.FillContentControl_FillChanged;
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace BelraRio.Properties {
 
         /// <summary>
         /// Both children are set directly, since FillTypeControl.Select raises no
-        /// SelectedTypeChenged.
+        /// SelectedTypeChanged.
         /// </summary>
         public void Select(string type) {
             FillTypeControl.Select(type);
@@ -56,7 +56,7 @@ namespace BelraRio.Properties {
         /// <summary>
         /// Raised only by a user click, so the content tab follows the chosen radio button.
         /// </summary>
-        private void FillTypeControl_SelectedTypeChenged(object sender, EventArgs e) {
+        private void FillTypeControl_SelectedTypeChanged(object sender, EventArgs e) {
             FillContentControl.Select(FillTypeControl.SelectedType);
         }
 
@@ -67,7 +67,7 @@ namespace BelraRio.Properties {
         /// <summary>
         /// Events are re-raised with this control as sender.
         /// </summary>
-        private void FillContentControl_FillChenged(object sender, EventArgs e) {
+        private void FillContentControl_FillChanged(object sender, EventArgs e) {
             this.OnFillChanged(this, EventArgs.Empty);
         }
 

@@ -22,7 +22,7 @@ namespace BelraRio.Properties {
             private set;
         }
 
-        public event EventHandler SelectedTypeChenged;
+        public event EventHandler SelectedTypeChanged;
 
         protected override void OnInitialized(EventArgs e) {
             base.OnInitialized(e);
@@ -60,7 +60,7 @@ namespace BelraRio.Properties {
         }
 
         private void OnSelectedTypeChanged(object sender, EventArgs e) {
-            if (SelectedTypeChenged != null) { SelectedTypeChenged(sender, e); }
+            if (SelectedTypeChanged != null) { SelectedTypeChanged(sender, e); }
         }
     }
 }

@@ -123,8 +123,8 @@ namespace BelraRio.Properties
             LineWidthControl.GotFocus += new EventHandler(LineWidthControl_LineWidthValueGotFocus);
             LineWidthControl.LostFocus += new EventHandler(LineWidthControl_LineWidthValueLostFocus);
             LineDashControl.DashChanged += new EventHandler(LineDashControl_DashChanged);
-            LineEndControl.LineHeadChanged += new EventHandler(LineEndControl_LineHeadChenged);
-            LineEndControl.LineEndChanged += new EventHandler(LineEndControl_LineEndChenged);
+            LineEndControl.LineHeadChanged += new EventHandler(LineEndControl_LineHeadChanged);
+            LineEndControl.LineEndChanged += new EventHandler(LineEndControl_LineEndChanged);
             LineStyleControl.LineStyleChanged += new EventHandler(LineStyleControl_PropertyChanged);
 
             Update();
@@ -182,12 +182,12 @@ namespace BelraRio.Properties
             OnLineDashPropertyChanged(this, EventArgs.Empty);
         }
 
-        void LineEndControl_LineHeadChenged(object sender, EventArgs e)
+        void LineEndControl_LineHeadChanged(object sender, EventArgs e)
         {
             OnLineHeadPropertyChanged(this, EventArgs.Empty);
         }
 
-        void LineEndControl_LineEndChenged(object sender, EventArgs e)
+        void LineEndControl_LineEndChanged(object sender, EventArgs e)
         {
             OnLineEndPropertyChanged(this, EventArgs.Empty);
         }

@@ -69,7 +69,7 @@ namespace BelraRio.Properties
 
             timer.Interval = TimeSpan.FromMilliseconds(1);
 
-            timer.Tick += (s, evenArgs) =>
+            timer.Tick += (s, eventArgs) =>
             {
                 DispatcherTimer dispatcherTimer = s as DispatcherTimer;
 

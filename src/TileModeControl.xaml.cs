@@ -11,7 +11,7 @@ namespace BelraRio.Properties
     public partial class TileModeControl : UserControl
     {
         /// <summary>
-        /// Set while the selection is changed from code, so that TileModeChenged fires only for
+        /// Set while the selection is changed from code, so that TileModeChanged fires only for
         /// user changes.
         /// </summary>
         private bool IsSelfSet;
@@ -48,7 +48,7 @@ namespace BelraRio.Properties
                 }
             }
         }
-        public event EventHandler TileModeChenged;
+        public event EventHandler TileModeChanged;
         #region Overridse
         protected override void OnInitialized(EventArgs e)
         {
@@ -63,17 +63,17 @@ namespace BelraRio.Properties
         {
             if (IsSelfSet == false)
             {
-                OnTileModeChenged(this, EventArgs.Empty);
+                OnTileModeChanged(this, EventArgs.Empty);
             }
         }
         #endregion
 
         #region Protectted methods
-        private void OnTileModeChenged(object sender, EventArgs e)
+        private void OnTileModeChanged(object sender, EventArgs e)
         {
-            if (TileModeChenged != null)
+            if (TileModeChanged != null)
             {
-                TileModeChenged(sender, e);
+                TileModeChanged(sender, e);
             }
         }
         #endregion

@@ -243,11 +243,11 @@ namespace BelraRio.Properties {
 
                 sp.Element.Properties = (ShapeProperties)ele.Properties.Clone();
 
-                var desigsers = sp.Site.Designers;
+                var designers = sp.Site.Designers;
 
-                if (updateDesigner && desigsers != null && desigsers.Count != 0) {
+                if (updateDesigner && designers != null && designers.Count != 0) {
 
-                    foreach (var item in desigsers) {
+                    foreach (var item in designers) {
 
                         if (item.IsInitialized) {
 

@@ -201,9 +201,9 @@ namespace BelraRio.Properties
                 var img = prop.Fill as ExImageBrush;
                 // A copy of the workshop's media is added, so the global store does not hold the
                 // workshop's own instance.
-                var meida = Helper.Clone<Media>(Workshop.GetMedia(img.Link));
+                var media = Helper.Clone<Media>(Workshop.GetMedia(img.Link));
                 GlobalMediaService mediaService = BelraRio.Env.GetService<GlobalMediaService>();
-                mediaService.Add(meida);
+                mediaService.Add(media);
             }
         }
 
