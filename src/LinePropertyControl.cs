@@ -164,7 +164,7 @@ namespace BelraRio.Properties
 
         private void LineWidthControl_LineWidthValueGotFocus(object sender, EventArgs e)
         {
-            OnWidthValueGetFocus(this, EventArgs.Empty);
+            OnWidthValueGotFocus(this, EventArgs.Empty);
         }
 
         void LineFillControl_FillChanged(object sender, EventArgs e)
@@ -248,7 +248,7 @@ namespace BelraRio.Properties
             }
         }
 
-        void OnWidthValueGetFocus(object sender, EventArgs e)
+        void OnWidthValueGotFocus(object sender, EventArgs e)
         {
             if (LineWidthValueGotFocus != null)
             {

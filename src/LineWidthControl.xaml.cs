@@ -113,7 +113,7 @@ namespace BelraRio.Properties
 
         private void WidthValue_GotFocus(object sender, RoutedEventArgs e)
         {
-            OnWidthValueGetFocus(this, EventArgs.Empty);
+            OnWidthValueGotFocus(this, EventArgs.Empty);
         }
 
 
@@ -160,7 +160,7 @@ namespace BelraRio.Properties
             }
         }
 
-        private void OnWidthValueGetFocus(object sender, EventArgs e)
+        private void OnWidthValueGotFocus(object sender, EventArgs e)
         {
             if (GotFocus != null)
             {
